@@ -13,4 +13,32 @@ public static class Host
         loader.SendMessage("Awake");
         return loader;
     }
+
+    /// <summary>The game's prefabs that the plug-in looks up: the hammer with its piece table, and the shelf's materials.</summary>
+    public static GameObject[] GamePrefabs()
+    {
+        var workbench = new GameObject("piece_workbench");
+        workbench.AddComponent<CraftingStation>();
+        var table = new GameObject("_HammerPieceTable").AddComponent<PieceTable>();
+        table.m_pieces.Add(workbench);
+        var hammer = Item("Hammer");
+        hammer.GetComponent<ItemDrop>().m_itemData.m_shared.m_buildPieces = table;
+        return new[] { hammer, Item("RoundLog"), Item("Copper") };
+    }
+
+    /// <summary>The game's part when a scene starts: a new ZNetScene with these prefabs, woken by the engine.</summary>
+    public static ZNetScene StartScene(GameObject[] prefabs)
+    {
+        var scene = new GameObject("_NetScene").AddComponent<ZNetScene>();
+        scene.m_prefabs.AddRange(prefabs);
+        scene.gameObject.SendMessage("Awake");
+        return scene;
+    }
+
+    private static GameObject Item(string name)
+    {
+        var item = new GameObject(name);
+        item.AddComponent<ItemDrop>();
+        return item;
+    }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using AlteDor;
 using HarmonyLib;
 using UnityEngine;
@@ -17,5 +18,26 @@ public class LaunchTests : IDisposable
         Assert.Equal("potionShelfPotionPlus", Launch.shelf.name);
         Assert.NotNull(Launch.shelf.GetComponent<TopPotion>());
         Assert.Contains(Launch.PluginGUID, Harmony.GetPatchInfo(AccessTools.Method(typeof(ZNetScene), "Awake")).Owners);
+    }
+
+    [Fact]
+    public void SceneStartMakesTheShelfAHammerPieceOnce()
+    {
+        var prefabs = Host.GamePrefabs();
+        Host.StartScene(prefabs);
+        var scene = Host.StartScene(prefabs);
+        var table = prefabs[0].GetComponent<ItemDrop>().m_itemData.m_shared.m_buildPieces;
+        Assert.Equal(new[] { "piece_workbench", Launch.shelf.name }, table.m_pieces.Select(piece => piece.name));
+        var shelf = scene.GetPrefab(Launch.shelf.name).GetComponent<Piece>();
+        Assert.Same(table.m_pieces[0].GetComponent<CraftingStation>(), shelf.m_craftingStation);
+        Assert.Equal(new[] { "5 RoundLog True", "2 Copper True" },
+            shelf.m_resources.Select(requirement => $"{requirement.m_amount} {requirement.m_resItem.gameObject.name} {requirement.m_recover}"));
+    }
+
+    [Fact]
+    public void AfterUnloadANewSceneGetsNoShelf()
+    {
+        loader.SendMessage("OnDestroy");
+        Assert.Null(Host.StartScene(Host.GamePrefabs()).GetPrefab(Launch.shelf.name));
     }
 }
