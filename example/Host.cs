@@ -1,5 +1,6 @@
 // The host's part around the plug-in, shared by the start and the tests: what the loader,
 // the game and the engine do, and no more.
+using System.Linq;
 using AlteDor;
 using UnityEngine;
 
@@ -34,6 +35,13 @@ public static class Host
         scene.gameObject.SendMessage("Awake");
         return scene;
     }
+
+    /// <summary>A potion as the game stores it in a container.</summary>
+    public static ItemDrop.ItemData Potion(string name) => new ItemDrop.ItemData { m_dropPrefab = new GameObject(name) };
+
+    /// <summary>What the engine shows of the shelf: each slot with the models active under it.</summary>
+    public static string[] Slots() => Launch.shelf.transform.Cast<Transform>().Select(slot => slot.gameObject.name + ":" +
+        string.Concat(slot.Cast<Transform>().Where(model => model.gameObject.activeSelf).Select(model => " " + model.gameObject.name))).ToArray();
 
     private static GameObject Item(string name)
     {

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: only the members that the plug-in, the start and the tests call.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -56,11 +57,12 @@ namespace UnityEngine
 
     public class MonoBehaviour : Component { }
 
-    public class Transform : Component
+    public class Transform : Component, IEnumerable
     {
         internal readonly List<Transform> children = new List<Transform>();
 
         public Transform Find(string name) => children.FirstOrDefault(child => child.gameObject.name == name);
+        public IEnumerator GetEnumerator() => children.GetEnumerator();
     }
 
     /// <summary>

@@ -40,4 +40,22 @@ public class LaunchTests : IDisposable
         loader.SendMessage("OnDestroy");
         Assert.Null(Host.StartScene(Host.GamePrefabs()).GetPrefab(Launch.shelf.name));
     }
+
+    [Fact]
+    public void ShelfShowsItsPotionsOnItsSlotsInReverse()
+    {
+        Host.StartScene(Host.GamePrefabs());
+        var inventory = Launch.shelf.GetComponent<Container>().m_inventory;
+        foreach (var potion in new[] { "MeadHealthMinor", "MeadTasty", "MeadStaminaMinor" })
+            inventory.AddItem(Host.Potion(potion));
+        Launch.shelf.SendMessage("Start");
+        Launch.shelf.SendMessage("FixedUpdate");
+        Assert.Equal("potionslot-1: MeadStaminaMinor|potionslot-2:|potionslot-3: MeadHealthMinor|potionslot-4:|potionslot-5:|potionslot-6:|potionslot-7:|potionslot-8:|potionslot-9:",
+            string.Join("|", Host.Slots()));
+
+        inventory.GetAllItems().RemoveAt(2);
+        Launch.shelf.SendMessage("FixedUpdate");
+        Assert.Equal("potionslot-1:|potionslot-2: MeadHealthMinor|potionslot-3:|potionslot-4:|potionslot-5:|potionslot-6:|potionslot-7:|potionslot-8:|potionslot-9:",
+            string.Join("|", Host.Slots()));
+    }
 }
