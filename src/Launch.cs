@@ -37,7 +37,7 @@ namespace AlteDor
 		}
 
         [HarmonyPatch(typeof(ZNetScene), "Awake")]
-        public static class ZNetScene_Awake_Path
+        public static class ZNetScene_Awake_Patch
         {
             /// <summary>
             /// This runs before ZNetScene.Awake, so the shelf is already in m_prefabs when the
