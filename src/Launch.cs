@@ -161,10 +161,9 @@ namespace AlteDor
                 inventory = container.m_inventory;
                 if(inventory!=null)
                 {
-                    List< ItemDrop.ItemData> items= new List<ItemDrop.ItemData>();
-                    items = inventory.GetAllItems();
+                    List< ItemDrop.ItemData> items = inventory.GetAllItems();
                         
-                    int currAmount = items.Count();
+                    int currAmount = items.Count;
                     
                     // Every model shown on the last tick is hidden before the current inventory is
                     // laid out again, so removed or moved potions disappear.
@@ -188,7 +187,7 @@ namespace AlteDor
                             // within the nine slots only while the container holds at most nine
                             // stacks.
                             int inversedIndex = currAmount-correctIndex;
-                            checkSlot(shelfSlots[currAmount -correctIndex], item.m_dropPrefab.name , inversedIndex);
+                            checkSlot(shelfSlots[inversedIndex], item.m_dropPrefab.name , inversedIndex);
                             correctIndex=correctIndex+1;
                         }
                     }
